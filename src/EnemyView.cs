@@ -530,6 +530,7 @@ public class EnemyView : cfxNotificationIntegratedReceiver
 			 timeStun = 2;
 			break;
             case "player_atkMelee":
+                gameView.isHitted = true;
                 dame = gameView.playerView.handlerPlayer.dameSkillMelee * 0.01f;
                 TakeDamage (gameView.MaxManaPL * dame ,coll.contacts[0].point, false, true, false);
                 break;

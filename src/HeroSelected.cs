@@ -1,0 +1,11 @@
+namespace DragonWarrior2
+{
+    public enum HeroSelected
+    {
+        Kirin,
+        Songoku,
+        Vegeta,
+        Bulma,
+        Krillin
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class InforDameSkill : MonoBehaviour
+{
+    public float damage;
+}

@@ -1,0 +1,8 @@
+using UnityEngine.UI;
+
+public class PopupGift : FormBase
+{
+    // Gold, beans and gems given.
+    public Text[] lstTextGift;
+    public bool isGiftDaily;
+}

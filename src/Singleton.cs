@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace Core.Model
+{
+    public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
+    {
+        public static T Instance
+        {
+            get { return FindObjectOfType<T>(); }
+        }
+    }
+}

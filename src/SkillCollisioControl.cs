@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SkillCollisioControl : MonoBehaviour
+{
+    public bool isPooling;
+}
