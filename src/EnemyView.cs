@@ -264,7 +264,7 @@ public class EnemyView : cfxNotificationIntegratedReceiver
     }
     public void TakeDamage (float dame, Vector2 point, bool isSpecial, bool isAtkMelee, bool is_Skill2)
     {
-        if (!gameView.gameManager.isEndGame && !gameView.isChangeMap)
+        if (!gameView.gameManager.isEndGame && !gameView.isChangeMap && heath > 0)
         {
 
             GameObject obj = null;
@@ -367,9 +367,10 @@ public class EnemyView : cfxNotificationIntegratedReceiver
                 }
 
                 gameView.soBoss -= 1;
-                gameView.Count_BossInWave-=1;
-                // Wave-exception checking is skipped when a new wave was just started above.
+                // The boss count and wave-exception checking are skipped when a new wave was just
+                // started above.
                 if (!gameView.nextNormal) {
+                    gameView.Count_BossInWave-=1;
                     gameView.CheckNextWaveException ();
                 }
                 gameView.CheckEndGameException ();
@@ -564,6 +565,13 @@ public class EnemyView : cfxNotificationIntegratedReceiver
 		}
 		isHitSpecial = false;
 		
+	}
+	// The coroutine above stops with the enemy, so a flash it turned on is turned off here.
+	void OnDestroy()
+	{
+		if (isHitSpecial) {
+			gameView.img_PanelWhite.gameObject.SetActive (false);
+		}
 	}
 	IEnumerator ResetAfterHit(float t){
 		yield return new WaitForSeconds (t);

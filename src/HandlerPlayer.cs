@@ -129,9 +129,7 @@ public class HandlerPlayer : cfxNotificationIntegratedReceiver
                 playerView.actionSkill.ActionSkill1(gameView.character.id, 1, playerView.posHandSkill.transform.position, skill.coreSkill.posEnd, skill.coreSkill.timeDelay, skill.coreSkill.timeDir, skill.coreSkill.countAction, skill.coreSkill.dame, skill.coreSkill.canMove);
                 break;
             case "attack_skill_more":
-                // GetChild(0) throws when obj_LstEnemy has no children, so the null check below
-                // does not cover an empty enemy list.
-                GameObject enemy_scene_8 = gameView.obj_LstEnemy.transform.GetChild(0).gameObject;
+                GameObject enemy_scene_8 = gameView.obj_LstEnemy.transform.childCount > 0 ? gameView.obj_LstEnemy.transform.GetChild(0).gameObject : null;
                 if (gameView.img_Vegeta.gameObject.activeInHierarchy)
                 {
                     gameView.img_Vegeta.gameObject.SetActive(false);
@@ -165,7 +163,7 @@ public class HandlerPlayer : cfxNotificationIntegratedReceiver
                 break;
             case "attack_4":
                 Singleton<ListSound>.Instance.playSound(Singleton<ListSound>.Instance.Skill_KidGoku[4]);
-                GameObject enemy_scene = gameView.obj_LstEnemy.transform.GetChild(0).gameObject;
+                GameObject enemy_scene = gameView.obj_LstEnemy.transform.childCount > 0 ? gameView.obj_LstEnemy.transform.GetChild(0).gameObject : null;
                 if (gameView.img_Goku.gameObject.activeInHierarchy)
                 {
                     gameView.img_Goku.gameObject.SetActive(false);
@@ -374,9 +372,9 @@ public class HandlerPlayer : cfxNotificationIntegratedReceiver
             case (int)Common.SKILLHERO.TU:
                 if (!playerView.isTransform && !playerView.isSpecialSkill && !playerView.isAttackMelee && !GameView.instance.isChangeMap)
                 {
-                    // The cost is a percentage of max mana; for example, MaxManaPL 400 with
-                    // dameSkillSpecial1 20 requires 80.
-                    if (playerView.gameView.Mana >= playerView.gameView.MaxManaPL * (dameSkillSpecial1 / 100))
+                    // The cost is a percentage of max mana, times multimana; for example, MaxManaPL
+                    // 400 with dameSkillSpecial1 20 and multimana 1 requires 80.
+                    if (playerView.gameView.Mana >= playerView.gameView.MaxManaPL * (dameSkillSpecial1 * 0.01f * heroSelected.lstSkill[0].coreSkill.multimana))
                     {
                         Skill skill = heroSelected.lstSkill[0];
                         playerView.isSpecialSkill = true;
@@ -394,8 +392,6 @@ public class HandlerPlayer : cfxNotificationIntegratedReceiver
                         playerView.camShake.gameObject.transform.GetChild(0).gameObject.SetActive(true);
                         if (!gameView.gameManager.isTesting)
                         {
-                            // The amount taken is scaled again by multimana, so it can differ from
-                            // the amount checked just above.
                             DecreaseMana(playerView.gameView.MaxManaPL * (dameSkillSpecial1 * 0.01f * skill.coreSkill.multimana));
                         }
                         StartCoroutine(IeDelayChangeAnim(1f, 4));
@@ -518,7 +514,7 @@ public class HandlerPlayer : cfxNotificationIntegratedReceiver
             case (int)Common.SKILLHERO.TRANSFORM:
                 // The transform does not check isChangeMap, so it can run during a map change and
                 // also closes the tutorial if it is open.
-                if (!playerView.isSpecialSkill && !playerView.isNormalSkill && !playerView.isAttackMelee && playerView.levelTransform < ConfigManager.instance.LvChar)
+                if (!playerView.isTransform && !playerView.isSpecialSkill && !playerView.isNormalSkill && !playerView.isAttackMelee && playerView.levelTransform < ConfigManager.instance.LvChar)
                 {
                     if ((int)gameView.character.id == 0 || (int)gameView.character.id == 1)
                     {

@@ -103,10 +103,14 @@ public class PlayerView : MonoBehaviour
     }
 
     /// <summary>
-    /// Degrees from the hand to the first enemy.
+    /// Degrees from the hand to the first enemy, or 0 when none is left.
     /// </summary>
     public int AngleSkill()
     {
+        if (gameView.obj_LstEnemy.transform.childCount == 0)
+        {
+            return 0;
+        }
         Vector3 dir = gameView.obj_LstEnemy.transform.GetChild(0).position - posCenterHand.transform.position;
         return (int)(Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg);
     }

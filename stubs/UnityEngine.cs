@@ -240,6 +240,10 @@ namespace UnityEngine
             {
                 child.gameObject.Kill();
             }
+            foreach (MonoBehaviour m in components.OfType<MonoBehaviour>().Where(m => m.awoken))
+            {
+                Engine.Call(m, "OnDestroy");
+            }
             foreach (Component c in components)
             {
                 c.destroyed = true;

@@ -84,9 +84,13 @@ public class MatchTests
     {
         GameView gameView = Play.Load();
         Play.Enemy(0).TakeDamage(1000, new Vector2(), false, false, false);
+        // A second hit in the same frame, before the dead enemy is gone, kills nothing more.
+        Play.Enemy(0).TakeDamage(1000, new Vector2(), false, false, false);
         Assert.Equal(150, gameView.HealthEnemy);
+        Assert.Equal(2, gameView.soBoss);
         Play.Enemy(1).TakeDamage(1000, new Vector2(), false, false, false);
         Assert.Equal(2, gameView.WaveCurrent);
+        Assert.Equal(gameView._headHealthEnemyManager.count_BossWave2, gameView.Count_BossInWave);
         Assert.True(gameView.isChangeMap);
         Assert.Equal(200, gameView.HealthEnemy);
         Engine.Run(2);
@@ -122,6 +126,8 @@ public class MatchTests
         List<string> levels = new List<string>();
         for (int level = 2; level <= 6; level++)
         {
+            // A second press while the transform plays is refused.
+            Play.Click(6);
             Play.Click(6);
             Engine.Run(1);
             levels.Add(gameView.MaxHealth + "/" + gameView.Mana + " " + Play.Button(4).interactable + " " + Play.Button(7).interactable);
@@ -129,6 +135,45 @@ public class MatchTests
         Assert.Equal(new[] { "400/400 False False", "800/800 False False", "1600/1600 True False", "3200/3200 True False", "6400/6400 True True" }, levels);
         Assert.Equal("ssj_5", gameView.playerView.skeletonAnimation.Skeleton.SkinName);
         Assert.False(Play.Button(6).interactable);
+
+        // Enemies destroyed while the special's hit flashes white take the flash with them, and
+        // with no enemy left its blast still flies off the screen.
+        gameView.playerView.handlerPlayer.dameSkillSpecial2 = 0.1f;
+        Play.Click(4);
+        gameView.playerView.skill.transform.GetChild(2).GetComponent<CapsuleCollider2D>().radius = 20;
+        for (int i = 0; i < 150 && !gameView.img_PanelWhite.gameObject.activeSelf; i++)
+        {
+            Engine.Step(1 / 30f);
+        }
+        Assert.True(gameView.img_PanelWhite.gameObject.activeSelf);
+        for (int i = 0; i < gameView.obj_LstEnemy.transform.childCount; i++)
+        {
+            Object.Destroy(Play.Enemy(i).gameObject);
+        }
+        Engine.Run(7);
+        Assert.False(gameView.img_PanelWhite.gameObject.activeSelf);
+        Assert.Equal(Camera.main.transform.position.x + CameraShake.CAMERA_WIDTH / 2 + 4, gameView.playerView.skill.transform.GetChild(2).position.x, 2);
+    }
+
+    [Fact]
+    public void VegetasFinalBlastFliesOffScreenWithNoEnemyLeft()
+    {
+        Play.Load();
+        ConfigManager.instance.IndexHero = 2;
+        Scene.Load();
+        GameView gameView = GameView.instance;
+        for (int level = 1; level <= 6; level++)
+        {
+            Play.Click(6);
+            Engine.Run(2);
+        }
+        for (int i = 0; i < gameView.obj_LstEnemy.transform.childCount; i++)
+        {
+            Object.Destroy(Play.Enemy(i).gameObject);
+        }
+        Play.Click(7);
+        Engine.Run(7);
+        Assert.Equal(Camera.main.transform.position.x + CameraShake.CAMERA_WIDTH / 2 + 4, gameView.playerView.skill.transform.GetChild(1).position.x, 0);
     }
 
     [Fact]
