@@ -140,6 +140,7 @@ public class MatchTests
         // with no enemy left its blast still flies off the screen.
         gameView.playerView.handlerPlayer.dameSkillSpecial2 = 0.1f;
         Play.Click(4);
+        // A blast as wide as the screen hits the enemies at once, wherever they have moved.
         gameView.playerView.skill.transform.GetChild(2).GetComponent<CapsuleCollider2D>().radius = 20;
         for (int i = 0; i < 150 && !gameView.img_PanelWhite.gameObject.activeSelf; i++)
         {
