@@ -8,6 +8,7 @@ using UnityEngine.UI;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using EnergyBarToolkit;
+using DragonWarrior2;
 
 /// <summary>
 /// An enemy that runs its AI each frame, takes player skill hits and, on death, advances the wave
@@ -149,10 +150,10 @@ public class EnemyView : cfxNotificationIntegratedReceiver
         }
         switch (ConfigManager.instance.IndexHero)
         {
-            case 1:
+            case (int)HeroSelected.Songoku:
                 lstEffHit = gameView.actionSkill.lstHit_EnemyByGoku;
                 break;
-            case 2:
+            case (int)HeroSelected.Vegeta:
                 lstEffHit = gameView.actionSkill.lstHit_EnemyByVegeta;
                 break;
         }
@@ -353,7 +354,7 @@ public class EnemyView : cfxNotificationIntegratedReceiver
                 gameView.gameManager.soundEffectEnemy.PlaySound (4);
                 gameView.gameManager.voiceEnemy.PlaySound(4);
 				GetComponent<CapsuleCollider2D>().enabled = false;
-                // lstEffHit is set only for heroes 1 and 2. Index 2 is the death effect, 1 the
+                // lstEffHit is set only for Songoku and Vegeta. Index 2 is the death effect, 1 the
                 // special hit, 3 melee, 0 a normal hit and 4 a skill-2 hit.
                 obj = Instantiate (lstEffHit[2], (Vector3)point, Quaternion.identity);
                 gameManager.InstanceCoins (gameView.actionSkill.eff_coins, point, 0.5f, 1.5f);
@@ -467,7 +468,7 @@ public class EnemyView : cfxNotificationIntegratedReceiver
                 {
                     dame = _inforSkill.damage;
                 }
-			if (configManager.IndexHero == 2) {
+			if (configManager.IndexHero == (int)HeroSelected.Vegeta) {
 				ObjectPoolExtensions.Recycle (coll.gameObject);
 			}
                 // Damage from the component is cut to a whole number, and if the colliding object
@@ -512,7 +513,7 @@ public class EnemyView : cfxNotificationIntegratedReceiver
             case "player_skillspecial2":
                 dame = gameView.playerView.handlerPlayer.dameSkillSpecial2 * 0.01f;
                 TakeDamage (gameView.MaxManaPL * dame ,coll.contacts[0].point, true, false, false);
-                if (configManager.IndexHero == 1) {
+                if (configManager.IndexHero == (int)HeroSelected.Songoku) {
                     camShake.ShakeCamera (6, 0.5f);
                 }
 			StartCoroutine ( IEHitKiblastSkill (0.1f,coll.gameObject));
@@ -521,10 +522,10 @@ public class EnemyView : cfxNotificationIntegratedReceiver
 		case "player_skillspecial3":
 			
 			dame = gameView.playerView.handlerPlayer.dameSkillSpecial3 * 0.01f;
-			if (configManager.IndexHero ==1) {
+			if (configManager.IndexHero == (int)HeroSelected.Songoku) {
 				Destroy (coll.gameObject);
 			}
-			// This hit is placed at the enemy's own position, because for hero 1 the skill object
+			// This hit is placed at the enemy's own position, because for Songoku the skill object
 			// may already have been destroyed.
 			TakeDamage (gameView.MaxManaPL * dame, transform.position, true, false, false);
 
@@ -554,7 +555,7 @@ public class EnemyView : cfxNotificationIntegratedReceiver
 		gameView.img_PanelWhite.gameObject.SetActive (false);
 		yield return new WaitForSeconds (1.3f);
 	
-		if (gameView.character.id != 2 && obj != null) {
+		if (gameView.character.id != (int)HeroSelected.Vegeta && obj != null) {
 			// If the skill is a child object, its parent is destroyed so the whole effect goes
 			// with it.
 			if (obj.transform.root != obj.transform) {

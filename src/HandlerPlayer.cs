@@ -516,12 +516,12 @@ public class HandlerPlayer : cfxNotificationIntegratedReceiver
                 // also closes the tutorial if it is open.
                 if (!playerView.isTransform && !playerView.isSpecialSkill && !playerView.isNormalSkill && !playerView.isAttackMelee && playerView.levelTransform < ConfigManager.instance.LvChar)
                 {
-                    if ((int)gameView.character.id == 0 || (int)gameView.character.id == 1)
+                    if (gameView.character.id == (int)HeroSelected.Kirin || gameView.character.id == (int)HeroSelected.Songoku)
                     {
                         HandlerSoundTu(gameView.character.id, 4);
 
                     }
-                    else if ((int)gameView.character.id == 2)
+                    else if (gameView.character.id == (int)HeroSelected.Vegeta)
                     {
                         HandlerSoundTu(gameView.character.id, 6);
 
@@ -570,7 +570,7 @@ public class HandlerPlayer : cfxNotificationIntegratedReceiver
                     
                     sendNotification("changemana");
                     sendNotification("changehealth");
-                    if (gameView.character.id == 1 && playerView.levelTransform == 1)
+                    if (gameView.character.id == (int)HeroSelected.Songoku && playerView.levelTransform == 1)
                     {
                         _gameManager.btnManager.btn_SkillMulti.ChangeImgButton();
                     }
