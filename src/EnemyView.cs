@@ -356,7 +356,7 @@ public class EnemyView : cfxNotificationIntegratedReceiver
 				GetComponent<CapsuleCollider2D>().enabled = false;
                 // lstEffHit is set only for Songoku and Vegeta. Index 2 is the death effect, 1 the
                 // special hit, 3 melee, 0 a normal hit and 4 a skill-2 hit.
-                obj = Instantiate (lstEffHit[2], (Vector3)point, Quaternion.identity);
+                obj = Instantiate (lstEffHit[2], point, Quaternion.identity);
                 gameManager.InstanceCoins (gameView.actionSkill.eff_coins, point, 0.5f, 1.5f);
                 switch (ID)
                 {
@@ -382,21 +382,21 @@ public class EnemyView : cfxNotificationIntegratedReceiver
             {
                 if (isSpecial)
                 {
-                    obj=lstEffHit[1].Spawn((Vector3)point);
+                    obj=lstEffHit[1].Spawn(point);
                     camShake.ShakeCamera (6, 0.5f);
                    gameView.gameManager.soundEffectEnemy.PlaySound (6);
                    gameView.gameManager.voiceEnemy.PlaySound(3);
                 }
                 else if (isAtkMelee)
                 {
-                    obj=lstEffHit[3].Spawn((Vector3)point);
+                    obj=lstEffHit[3].Spawn(point);
                   gameView.gameManager.soundEffectEnemy.PlaySound (8);
                   gameView.gameManager.voiceEnemy.PlaySound(3);
                 }
                 else
                 {
                     if (!is_Skill2)
-                        obj=lstEffHit[0].Spawn((Vector3)point);
+                        obj=lstEffHit[0].Spawn(point);
                     else
                         obj=lstEffHit[4].Spawn(transform.position);
 

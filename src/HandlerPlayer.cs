@@ -598,7 +598,7 @@ public class HandlerPlayer : cfxNotificationIntegratedReceiver
                         {
                             playerView.ChangeAnimation(15, true);
                             // The instantiated effect is never destroyed by this handler.
-                            GameObject eff_tele_5 = Instantiate(playerView.actionSkill.lstSkillSongoku[4], playerView.posCenterHand.transform.position, Quaternion.identity);
+                            Instantiate(playerView.actionSkill.lstSkillSongoku[4], playerView.posCenterHand.transform.position, Quaternion.identity);
 
                             HandlerSoundSkill(gameView.character.id, 5);
 
@@ -607,12 +607,11 @@ public class HandlerPlayer : cfxNotificationIntegratedReceiver
                         {
                             playerView.eff_TuSkill.SetActive(true);
                             playerView.ChangeAnimation(16, true);
-                            Skill skill_1 = heroSelected.lstSkill[4];
                             HandlerSoundTu(gameView.character.id, 4);
                             _gameManager.PlaySlowMotionEffect(0.4f, 1.5f);
                             gameView.img_Vegeta.gameObject.SetActive(true);
                             playerView.capsulecoll.enabled = false;
-                            playerView.actionSkill.ActionSkill1(gameView.character.id, 4, playerView.posSkillFinal.transform.position, skill_1.coreSkill.posEnd, skill_1.coreSkill.timeDelay, skill_1.coreSkill.timeDir, skill_1.coreSkill.countAction, skill_1.coreSkill.dame, skill_1.coreSkill.canMove);
+                            playerView.actionSkill.ActionSkill1(gameView.character.id, 4, playerView.posSkillFinal.transform.position, skill.coreSkill.posEnd, skill.coreSkill.timeDelay, skill.coreSkill.timeDir, skill.coreSkill.countAction, skill.coreSkill.dame, skill.coreSkill.canMove);
                             StartCoroutine(IeDelayChangeAnim(1.5f, 15));
                         }
 
