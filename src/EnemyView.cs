@@ -291,10 +291,10 @@ public class EnemyView : cfxNotificationIntegratedReceiver
             // The bar takes a percentage from 0 to 100. For example, heath 250 of healthDefault
             // 1000 gives 25.
             energyBar.valueCurrent = (int)((heath / healthDefault) * 100);
-            int Judgement_rank=UnityEngine.Random.Range(180, 200);
+            int scaleShown=UnityEngine.Random.Range(180, 200);
             // The shown number is scaled up by a random 180 to 199 and does not match the health
             // actually lost. For example, a damage of 10 shows 1800 to 1990.
-            txtrenderUGUI.InstanceObject((int)(dame*Judgement_rank),pointtxtdameTrans);
+            txtrenderUGUI.InstanceObject((int)(dame*scaleShown),pointtxtdameTrans);
 
             gameView.CountCombo++;
             if (heath < 0)

@@ -129,7 +129,7 @@ public class HandlerPlayer : cfxNotificationIntegratedReceiver
                 playerView.actionSkill.ActionSkill1(gameView.character.id, 1, playerView.posHandSkill.transform.position, skill.coreSkill.posEnd, skill.coreSkill.timeDelay, skill.coreSkill.timeDir, skill.coreSkill.countAction, skill.coreSkill.dame, skill.coreSkill.canMove);
                 break;
             case "attack_skill_more":
-                GameObject enemy_scene_8 = gameView.obj_LstEnemy.transform.childCount > 0 ? gameView.obj_LstEnemy.transform.GetChild(0).gameObject : null;
+                GameObject enemy_skillMore = gameView.obj_LstEnemy.transform.childCount > 0 ? gameView.obj_LstEnemy.transform.GetChild(0).gameObject : null;
                 if (gameView.img_Vegeta.gameObject.activeInHierarchy)
                 {
                     gameView.img_Vegeta.gameObject.SetActive(false);
@@ -138,11 +138,11 @@ public class HandlerPlayer : cfxNotificationIntegratedReceiver
                 // The target x is 4 units past the right edge of the camera view; for example,
                 // camera x 10 with CAMERA_WIDTH 16 gives 10 + 8 + 4 = 22.
                 float posmore = Camera.main.transform.position.x + CameraShake.CAMERA_WIDTH / 2 + 4;
-                if (enemy_scene_8 != null)
+                if (enemy_skillMore != null)
                 {
                     // Continues the line from the player through the enemy out to that x, so the
                     // blast leaves the screen on the enemy's line.
-                    float y_enemy = Utils.GetYInVectorIntoTwoPoint(transform.position, enemy_scene_8.transform.position, posmore);
+                    float y_enemy = Utils.GetYInVectorIntoTwoPoint(transform.position, enemy_skillMore.transform.position, posmore);
                     posSkillMore = new Vector2(posmore, y_enemy);
                 }
                 else
@@ -207,8 +207,8 @@ public class HandlerPlayer : cfxNotificationIntegratedReceiver
                     }
                     // Vegeta replaces the charge object with a one-second final-blast effect
                     // instead of moving the ki blast.
-                    GameObject m_obj = Instantiate(gameView.actionSkill.lstSkillVegeta[(int)Common.INDEX_SKILL.ATTACK_SKILL_FINAL_TU], playerView.posSkillKi.transform.position, Quaternion.identity);
-                    Destroy(m_obj, 1);
+                    GameObject eff_Final = Instantiate(gameView.actionSkill.lstSkillVegeta[(int)Common.INDEX_SKILL.ATTACK_SKILL_FINAL_TU], playerView.posSkillKi.transform.position, Quaternion.identity);
+                    Destroy(eff_Final, 1);
 
 
                 }
@@ -683,8 +683,8 @@ public class HandlerPlayer : cfxNotificationIntegratedReceiver
         Vector3 newPos = gameView.vt_Atkmelee;//Lấy ra vị trí hiện tại của ai đó
         playerView.posCurrent = playerView.trans.position;//Lấy ra vị trí trc khi dịch chuyển
 
-        GameObject tele_1 = Instantiate(gameView.actionSkill.eff_Teleport, playerView.trans.position, Quaternion.identity);//Tạo effect dịch chuyển
-        Destroy(tele_1, 0.2f);//huy
+        GameObject tele_Start = Instantiate(gameView.actionSkill.eff_Teleport, playerView.trans.position, Quaternion.identity);//Tạo effect dịch chuyển
+        Destroy(tele_Start, 0.2f);//huy
 
         // Goku stands 2 units to the left of the target and other heroes stand 1 unit.
         int valueDir = gameView.character.id == (int)HeroSelected.Songoku ? 2 : 1;//Số nhân vs biến số 1 la dir sang phải còn sang trái là -1
@@ -698,9 +698,9 @@ public class HandlerPlayer : cfxNotificationIntegratedReceiver
 
         yield return new WaitForSeconds(0.65F);//Delay đợi
 
-        GameObject tele_1_1 = Instantiate(gameView.actionSkill.eff_Teleport, playerView.trans.position, Quaternion.identity);
+        GameObject tele_End = Instantiate(gameView.actionSkill.eff_Teleport, playerView.trans.position, Quaternion.identity);
 
-        Destroy(tele_1_1, 0.2f);
+        Destroy(tele_End, 0.2f);
         // Returns to a stored spawn position when the player started right of x 0; otherwise it
         // returns to where it was before teleporting.
         if (playerView.posCurrent.x > 0)
